@@ -1,0 +1,96 @@
+using AppodealAds.Unity.Api;
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+public class AdsManager : MonoBehaviour
+{
+
+    public static AdsManager Instance;
+
+    public string AppKey;
+
+    public string InterstitialId;
+    public string BannerId;
+
+    InterstitialAd interstitial;
+
+    BannerView bannerView;
+
+
+    void Awake()
+    {
+        if (!Instance)
+        {
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+
+        else if (Instance != this)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    void Start()
+    {
+        Appodeal.initialize(AppKey, Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
+
+        InitializeAdMob();
+    }
+
+    void InitializeAdMob()
+    {
+        bannerView = new BannerView(BannerId, AdSize.SmartBanner, AdPosition.Bottom);
+
+        var request = new AdRequest.Builder().Build();
+        bannerView.LoadAd(request);
+        bannerView.Show();
+
+        RequestAdMobInterstitial();
+    }
+
+    void RequestAdMobInterstitial()
+    {
+        interstitial = new InterstitialAd(InterstitialId);
+
+        var request = new AdRequest.Builder().Build();
+
+        interstitial.LoadAd(request);
+    }
+
+    public void ShowInterstitial()
+    {
+        if (Appodeal.isLoaded(Appodeal.INTERSTITIAL))
+        {
+            Appodeal.show(Appodeal.INTERSTITIAL);
+        }
+    }
+
+    public void ShowAdMobInterstitial()
+    {
+        if (interstitial.IsLoaded())
+        {
+            interstitial.Show();
+        }
+
+        RequestAdMobInterstitial();
+    }
+
+    public bool IsInterstitialLoaded()
+    {
+        return Appodeal.isLoaded(Appodeal.INTERSTITIAL);
+    }
+
+    public void ShowRewardedVideo()
+    {
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
+        {
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
+        }
+
+        else if (Appodeal.isLoaded(Appodeal.INTERSTITIAL))
+        {
+            Appodeal.show(Appodeal.INTERSTITIAL);
+        }
+    }
+}

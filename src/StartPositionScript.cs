@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StartPositionScript : MonoBehaviour
+{
+
+    void Awake()
+    {
+        TrackManager.Instance.AddStartPosition(this);
+    }
+
+}
