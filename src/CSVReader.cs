@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Loads a text asset from Resources. Rows are split on ',' and columns on tab.
+/// Loads a text asset from Resources. Rows are split on lines and columns on tab.
 /// </summary>
 public class CSVReader
 {
@@ -27,7 +27,7 @@ public class CSVReader
 
     void init()
     {
-        string[] rows = _text.Split(',');
+        string[] rows = _text.Split('\n');
         _data = new List<List<string>>();
         for (int i = 0; i < rows.Length; i++)
         {

@@ -22,7 +22,7 @@ public class ControlsManager : MonoBehaviour
 
         set
         {
-            PlayerPrefs.SetInt("ControlType", Mathf.Clamp(value, 0, 3));
+            PlayerPrefs.SetInt("ControlType", Mathf.Clamp(value, 0, (int)ControlType.Arrows));
             PlayerPrefs.Save();
         }
     }
