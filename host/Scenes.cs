@@ -52,15 +52,15 @@ public static class Scenes
         var click = new AudioClip("Click");
         var actions = new UnityAction[] { menu.PlayButton, menu.ShopButton, menu.SettingsButton, menu.AchievementsButton, menu.OnVkButton, null };
         var names = new[] { "Play", "Shop", "Settings", "Achievements", "Vk", "More" };
-        for (var i = 0; i < names.Length; i++)
+        var buttons = names.Select((name, i) => Btn(name, menu.mainPanel, actions[i]).gameObject).ToArray();
+        foreach (var button in buttons)
         {
-            menu.VkButton = Btn(names[i], menu.mainPanel, actions[i]).gameObject;
-            menu.VkButton.AddComponent<AudioSource>().clip = click;
-            menu.VkButton.AddComponent<ButtonSound>();
-            Label(names[i] + "Label", menu.VkButton).gameObject.AddComponent<LocaLabel>().textKey = names[i];
+            button.AddComponent<AudioSource>().clip = click;
+            button.AddComponent<ButtonSound>();
+            Label(button.name + "Label", button).gameObject.AddComponent<LocaLabel>().textKey = button.name;
         }
-        menu.VkButton.AddComponent<OpenURL>();
-        menu.VkButton = menu.mainPanel.transform.GetChild(5).gameObject;
+        menu.VkButton = buttons[4];
+        buttons[5].AddComponent<OpenURL>();
 
         menu.settingsPanel = Panel("SettingsPanel", canvas, false);
         var settings = menu.settingsPanel.AddComponent<SettingsPanel>();

@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Music and sound volumes, kept in PlayerPrefs, and the music source with the menu and race clips.
-/// One instance lives from the first menu on.
+/// Pausing pauses every playing source until resumed. One instance lives from the first menu on.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -11,6 +12,8 @@ public class SoundManager : MonoBehaviour
     public AudioSource MusicSource;
     public AudioClip MenuClip;
     public AudioClip Gameclip;
+
+    private readonly List<AudioSource> _pausedSources = new List<AudioSource>();
 
     public float MusicVolume
     {
@@ -57,11 +60,26 @@ public class SoundManager : MonoBehaviour
 
     public void PauseAllAudio()
     {
-        AudioListener.pause = true;
+        foreach (var source in FindObjectsOfType<AudioSource>())
+        {
+            if (source.isPlaying)
+            {
+                source.Pause();
+                _pausedSources.Add(source);
+            }
+        }
     }
 
     public void ResumePausedAudio()
     {
-        AudioListener.pause = false;
+        foreach (var source in _pausedSources)
+        {
+            if (source)
+            {
+                source.UnPause();
+            }
+        }
+
+        _pausedSources.Clear();
     }
 }

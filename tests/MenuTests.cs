@@ -160,9 +160,9 @@ public class MenuTests : GameTest
         Do("Play", "level1");
         Assert.Equal("RaceMusic", music.clip.name);
         Do("Pause");
-        Assert.True(AudioListener.pause);
+        Assert.False(music.isPlaying);
         Do("Resume");
-        Assert.False(AudioListener.pause);
+        Assert.True(music.isPlaying);
     }
 
     [Fact]

@@ -44,11 +44,6 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static bool pause;
-    }
-
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -60,6 +55,16 @@ namespace UnityEngine
         {
             isPlaying = true;
             Debug.Log(name + " plays " + clip?.name);
+        }
+
+        public void Pause()
+        {
+            isPlaying = false;
+        }
+
+        public void UnPause()
+        {
+            isPlaying = true;
         }
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale)

@@ -250,11 +250,6 @@ namespace UnityEngine
             var d = a - b;
             return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
         }
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"({x:0.0}, {y:0.0}, {z:0.0})");
-        }
     }
 
     /// <summary>Holds its Euler angles, in degrees from 0 to 360.</summary>
