@@ -1,4 +1,4 @@
-// The engine's part: registers the scenes, loads scene 0 and carries out a typed line, then one frame:
+// The engine's part: registers the scenes, loads scene 0 and carries out a typed line in a frame and runs one more:
 // a button's name clicks it, a slider's name and a number sets it, "esc" presses Escape, "wait S" runs
 // S seconds, "move A B" puts A where B is and lets them touch (there are no physics to drive a car).
 using System;
