@@ -186,9 +186,12 @@ public static class Scenes
         Func<int, Sprite[]> maps = id => new[] { Art("Level" + id + "Map0"), Art("Level" + id + "Map1") };
         Set(minimap, "Level1Tracks", maps(1), "Level2Tracks", maps(2), "Level3Tracks", maps(3));
 
-        var tutorial = canvas.AddComponent<TutorialManagerScript>();
-        tutorial.TutorialPanel = Panel("TutorialPanel", canvas, false);
-        Label("TutorialEnd", tutorial.TutorialPanel, "Every level is won!");
+        if (level == 3)
+        {
+            var tutorial = canvas.AddComponent<TutorialManagerScript>();
+            tutorial.TutorialPanel = Panel("TutorialPanel", canvas, false);
+            Label("TutorialEnd", tutorial.TutorialPanel, "Every level is won!");
+        }
 
         var manager = Go("GameManager", null, true, typeof(GameManager)).GetComponent<GameManager>();
         manager.RespawnButton = respawn;

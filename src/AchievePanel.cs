@@ -40,7 +40,11 @@ public class AchievePanel : MonoBehaviour
 
     public void SetAchieveState(int index, bool state)
     {
-        _achieves[index].SetState(state);
+        // Before the panel is first opened there are no items; Initialize reads the saved state.
+        if (index < _achieves.Count)
+        {
+            _achieves[index].SetState(state);
+        }
     }
 
     private void ClearItems()

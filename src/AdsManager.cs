@@ -1,8 +1,10 @@
 using AppodealAds.Unity.Api;
+using AppodealAds.Unity.Common;
 using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Events;
 
-public class AdsManager : MonoBehaviour
+public class AdsManager : MonoBehaviour, IRewardedVideoAdListener
 {
 
     public static AdsManager Instance;
@@ -16,6 +18,7 @@ public class AdsManager : MonoBehaviour
 
     BannerView bannerView;
 
+    UnityAction onVideoFinished;
 
     void Awake()
     {
@@ -34,6 +37,7 @@ public class AdsManager : MonoBehaviour
     void Start()
     {
         Appodeal.initialize(AppKey, Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
+        Appodeal.setRewardedVideoCallbacks(this);
 
         InitializeAdMob();
     }
@@ -81,10 +85,14 @@ public class AdsManager : MonoBehaviour
         return Appodeal.isLoaded(Appodeal.INTERSTITIAL);
     }
 
-    public void ShowRewardedVideo()
+    /// <summary>
+    /// onFinished runs only when the rewarded video is watched to its end.
+    /// </summary>
+    public void ShowRewardedVideo(UnityAction onFinished)
     {
         if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
         {
+            onVideoFinished = onFinished;
             Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
 
@@ -92,5 +100,10 @@ public class AdsManager : MonoBehaviour
         {
             Appodeal.show(Appodeal.INTERSTITIAL);
         }
+    }
+
+    public void onRewardedVideoFinished(double amount, string name)
+    {
+        onVideoFinished();
     }
 }

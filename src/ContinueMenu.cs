@@ -28,9 +28,12 @@ public class ContinueMenu : MonoBehaviour
     {
         if (AdsManager.Instance)
         {
-            AdsManager.Instance.ShowRewardedVideo();
+            AdsManager.Instance.ShowRewardedVideo(OnVideoWatched);
         }
+    }
 
+    void OnVideoWatched()
+    {
         FirstPanel.SetActive(false);
         SecondPanel.SetActive(true);
     }

@@ -60,7 +60,7 @@ public class GameMenu : MonoBehaviour
         }
         IsEnd = false;
         // While the tutorial panel is open, the time scale is left as the tutorial set it.
-        if (TutorialManagerScript.Instance && !TutorialManagerScript.Instance.TutorialPanel.activeSelf)
+        if (!TutorialManagerScript.Instance || !TutorialManagerScript.Instance.TutorialPanel.activeSelf)
         {
             Time.timeScale = 1.0f;
         }

@@ -26,9 +26,9 @@ public class LevelsInfo : MonoBehaviour
         // Level scenes are named "Level1"…"LevelN"; the count is clipped when the build has too
         // few scenes.
         if (!onlyOneLvlsScene 
-            && LevelsCount > Application.levelCount + 1)
+            && LevelsCount > Application.levelCount - 1)
         {
-            Debug.LogError("ERROR: 'LevelsCount > Application.levelCount + 1'");
+            Debug.LogError("ERROR: 'LevelsCount > Application.levelCount - 1'");
             LevelsCount = levelsCount = Application.levelCount - 1;
         }
         OnlyOneLvlsScene = onlyOneLvlsScene;

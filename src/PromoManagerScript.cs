@@ -29,7 +29,11 @@ public class PromoManagerScript : MonoBehaviour
         var listContent = www.text;
 
         var indexOfDivider = listContent.IndexOf(",");
-     
+        if (indexOfDivider < 0)
+        {
+            yield break;
+        }
+
         _imageURL = listContent.Remove(indexOfDivider);
         _storeUrl = listContent.Substring(indexOfDivider + 1);
 
@@ -41,7 +45,9 @@ public class PromoManagerScript : MonoBehaviour
         var www = new WWW(imageUrl);
         yield return www;
 
-        var loadedTexture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+        var texture = www.texture;
+        var loadedTexture = new Texture2D(texture.width, texture.height, TextureFormat.DXT1, false);
+        Destroy(texture);
 
         www.LoadImageIntoTexture(loadedTexture);
         www.Dispose();

@@ -178,11 +178,8 @@ public class ShopManagerScript : MonoBehaviour {
     {
         if (AdsManager.Instance)
         {
-            AdsManager.Instance.ShowRewardedVideo();
+            AdsManager.Instance.ShowRewardedVideo(() => PlayerProfiler.Score += _videoReward);
         }
-        // The reward is added right after the show request, without waiting for the video to
-        // finish.
-        PlayerProfiler.Score += _videoReward;
         VideoAdPanel.SetActive(false);
         ShopPanel.SetActive(true);
     }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using AppodealAds.Unity.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,6 +26,7 @@ public abstract class GameTest
     {
         Console.SetOut(Out);
         Engine.Reset();
+        Appodeal.VideoClosedEarly = false;
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
     }

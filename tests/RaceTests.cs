@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using AppodealAds.Unity.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -89,7 +90,11 @@ public class RaceTests : GameTest
 
         StartRace(online: true);
         DriveLaps(3);
-        Do("wait 3", "NoThanks");
+        Do("wait 3");
+        Appodeal.VideoClosedEarly = true;
+        Do("Video");
+        Assert.True(Shown("Offer") && !Shown("Watched"));
+        Do("NoThanks");
         Assert.True(Shown("EndPanel"));
         Assert.Equal("85", TextOf("Score"));
     }

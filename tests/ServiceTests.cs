@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,8 +12,8 @@ public class ServiceTests : GameTest
         PlayerProfiler.SetAchieve(1);
         Start();
         Do("Achievements");
-        var alphas = UnityEngine.Object.FindObjectsOfType<AchieveItem>().Select(i => i.GetComponentInChildren<Image>().color.a);
-        Assert.Equal(new[] { 0.5f, 1f, 0.5f, 0.5f, 0.5f }, alphas);
+        Func<float[]> alphas = () => UnityEngine.Object.FindObjectsOfType<AchieveItem>().Select(i => i.GetComponentInChildren<Image>().color.a).ToArray();
+        Assert.Equal(new[] { 0.5f, 1f, 0.5f, 0.5f, 0.5f }, alphas());
         Do("AchieveBack");
         Assert.False(Shown("AchievePanel"));
 
@@ -22,6 +23,11 @@ public class ServiceTests : GameTest
         Assert.Equal("Achievement 3", Get<Image>("AchieveBanner/Icon").sprite.name);
         Start();
         Assert.True(PlayerProfiler.GetAchieve(2));
+
+        // Reached before the panel was ever opened: the panel shows it once opened.
+        AchievementsManager.Instance.ShowAchievementBanner(3);
+        Do("Achievements");
+        Assert.Equal(new[] { 0.5f, 1f, 1f, 1f, 0.5f }, alphas());
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using AppodealAds.Unity.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,6 +16,11 @@ public class ShopTests : GameTest
         Assert.Equal(5500, PlayerProfiler.Score);
         Assert.True(Shown("Items"));
         Assert.Contains("Appodeal shows rewarded video", Out.ToString());
+
+        Start(online: true);
+        Appodeal.VideoClosedEarly = true;
+        Do("Shop", "Watch");
+        Assert.Equal(5500, PlayerProfiler.Score);
 
         Start(online: true);
         Do("Shop", "NoThanks");

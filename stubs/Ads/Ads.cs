@@ -1,6 +1,16 @@
 // Stand-ins for the Appodeal and Google Mobile Ads plug-ins (not on NuGet): an ad service is not
-// rebuilt. A requested ad counts as loaded at once, and a shown ad is printed.
+// rebuilt. A requested ad counts as loaded at once, a shown ad is printed, and a rewarded video is
+// watched to its end unless a test has the player close it first.
+using AppodealAds.Unity.Common;
 using UnityEngine;
+
+namespace AppodealAds.Unity.Common
+{
+    public interface IRewardedVideoAdListener
+    {
+        void onRewardedVideoFinished(double amount, string name);
+    }
+}
 
 namespace AppodealAds.Unity.Api
 {
@@ -8,7 +18,9 @@ namespace AppodealAds.Unity.Api
     {
         public const int INTERSTITIAL = 1;
         public const int REWARDED_VIDEO = 2;
+        public static bool VideoClosedEarly;
         static int _loaded;
+        static IRewardedVideoAdListener _rewardedVideoListener;
 
         public static void initialize(string appKey, int adTypes)
         {
@@ -21,9 +33,18 @@ namespace AppodealAds.Unity.Api
             return (_loaded & adType) == adType;
         }
 
+        public static void setRewardedVideoCallbacks(IRewardedVideoAdListener listener)
+        {
+            _rewardedVideoListener = listener;
+        }
+
         public static void show(int adType)
         {
             Debug.Log("Appodeal shows " + (adType == REWARDED_VIDEO ? "rewarded video" : "interstitial"));
+            if (adType == REWARDED_VIDEO && !VideoClosedEarly && _rewardedVideoListener != null)
+            {
+                _rewardedVideoListener.onRewardedVideoFinished(1, "video");
+            }
         }
     }
 }
