@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlayerCar : WaypointsTracker
 {
-    private const float ArrowCockiptScaleFactor = 0.3f;
+    private const float ArrowCockpitScaleFactor = 0.3f;
 
     private NavigationArrow _arrow;
 
@@ -115,7 +115,7 @@ public class PlayerCar : WaypointsTracker
             _carCam.enabled = true;
             _mainCam.enabled = false;
             _arrow.transform.localPosition = _arrowCockpitPosition;
-            _arrow.transform.localScale *= ArrowCockiptScaleFactor;
+            _arrow.transform.localScale *= ArrowCockpitScaleFactor;
         }
     }
 
