@@ -46,8 +46,8 @@ public class ShopManagerScript : MonoBehaviour {
         {100, 200, 300, 400, 500}
     };
 
-    public delegate void Proto();
-    public event Proto BuyButtonClick;
+    public delegate void BuyButtonClickHandler();
+    public event BuyButtonClickHandler BuyButtonClick;
 
     private void Awake()
     {
