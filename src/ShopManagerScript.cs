@@ -137,25 +137,25 @@ public class ShopManagerScript : MonoBehaviour {
 
     void SheetScrollLeft()
     {
-        int carsLength = _itemPrefs[(int)_currentType].Length;
-        if (carsLength < 2)
+        int itemCount = _itemPrefs[(int)_currentType].Length;
+        if (itemCount < 2)
             return;
         int sheetIndex = _currentSheet - 1;
         if (sheetIndex < 0)
         {
             // Wraps by item count, which equals the sheet count only while SheetSize is 1.
-            sheetIndex = carsLength - 1;
+            sheetIndex = itemCount - 1;
         }
         SetSheet(sheetIndex);
     }
 
     void SheetScrollRight()
     {
-        int carsLength = _itemPrefs[(int)_currentType].Length;
-        if (carsLength < 2)
+        int itemCount = _itemPrefs[(int)_currentType].Length;
+        if (itemCount < 2)
             return;
         int sheetIndex = _currentSheet + 1;
-        if (sheetIndex >= carsLength)
+        if (sheetIndex >= itemCount)
         {
             sheetIndex = 0;
         }
