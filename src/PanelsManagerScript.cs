@@ -11,12 +11,12 @@ public class PanelsManagerScript : MonoBehaviour {
         if (PlayerProfiler.GetItem(TabNumber.Levels, Large.Level1)
             || PlayerProfiler.GetItem(TabNumber.Levels, Large.Level2))
         {
-            var isVkStuff = PlayerProfiler.IsVkShowed
+            var skipVkPanel = PlayerProfiler.IsVkShowed
                 || PlayerProfiler.IsVkSubscribed
                 || Application.internetReachability == NetworkReachability.NotReachable
                 || Application.systemLanguage != SystemLanguage.Russian;
 
-            if (isVkStuff)
+            if (skipVkPanel)
             {
                 LevelsPanel.SetActive(true);
             }
