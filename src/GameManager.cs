@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour
 
     private void SetCars()
     {
-        _playerCar = Instantiate(_carPlayerPrefabs[PlayerProfiler.GetEquipedItem(0)]);
+        _playerCar = Instantiate(_carPlayerPrefabs[PlayerProfiler.GetEquipedItem((int)ShopManagerScript.ItemType.Cars)]);
         _playerCarScript = _playerCar.GetComponent<PlayerCar>();
 
         var playerStartPos = TrackManager.Instance.GetEmptyStartPosition();
