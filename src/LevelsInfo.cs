@@ -43,7 +43,7 @@ public class LevelsInfo : MonoBehaviour
         // Buttons are numbered from 1, matching the "Level" + id scene names.
         for (int i = 1; i <= levelsCount; ++i)
         {
-            Level level = Instantiate(buttonPrefab) as Level;
+            Level level = Instantiate(buttonPrefab);
             level.transform.SetParent(container.transform, false);
             level.transform.localScale = new Vector3(1, 1, 1);
             level.name = "level" + i;
@@ -53,21 +53,18 @@ public class LevelsInfo : MonoBehaviour
 
     public static bool GetStatus(int levelID)
     {
-        string st = "levelStatus" + levelID;
         // Stored as the strings "true"/"false"; a missing key reads as locked.
-        return PlayerPrefs.GetString(st, "false") == "true";
+        return PlayerPrefs.GetString("levelStatus" + levelID, "false") == "true";
     }
 
     public static int GetProgress (int levelID)
     {
-        string st = "levelProgress" + levelID;
-        return PlayerPrefs.GetInt(st, 0);
+        return PlayerPrefs.GetInt("levelProgress" + levelID, 0);
     }
 
     public static void SetStatus(int levelID, bool unlocked)
     {
-        string b = unlocked ? "true" : "false";
-        PlayerPrefs.SetString("levelStatus" + levelID, b);
+        PlayerPrefs.SetString("levelStatus" + levelID, unlocked ? "true" : "false");
         PlayerPrefs.Save();
     }
 
