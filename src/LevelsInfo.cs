@@ -45,7 +45,7 @@ public class LevelsInfo : MonoBehaviour
         {
             Level level = Instantiate(buttonPrefab);
             level.transform.SetParent(container.transform, false);
-            level.transform.localScale = new Vector3(1, 1, 1);
+            level.transform.localScale = Vector3.one;
             level.name = "level" + i;
             level.levelID = i;
         }
