@@ -86,10 +86,10 @@ public class ShopManagerScript : MonoBehaviour {
         }
 
         int itemCount = _itemPrefs[(int)_currentType].Length;
-        int sheetNumber = sheetIndex * SheetSize;
+        int firstItemIndex = sheetIndex * SheetSize;
         // Clips the last sheet; with 5 items and sheet 4 this gives min(1, 1) = 1.
-        int loopSize = itemCount - sheetNumber > SheetSize ? SheetSize : itemCount - sheetNumber;
-        for (int i = sheetNumber, j = 0; i < sheetNumber + loopSize; i++, j++)
+        int loopSize = itemCount - firstItemIndex > SheetSize ? SheetSize : itemCount - firstItemIndex;
+        for (int i = firstItemIndex, j = 0; i < firstItemIndex + loopSize; i++, j++)
         {
             ShopItems[j].Init(_currentType, i, _itemPrefs[(int)_currentType][i], _itemCosts[(int)_currentType, i]);
             ShopItems[j].gameObject.SetActive(true);
